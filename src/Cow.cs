@@ -156,7 +156,7 @@ public class Cow : MonoBehaviour {
         {
             // Bricks only break while isCollisionBrick is true, that is while the charge movement
             // is updating.
-            if (coll.gameObject.GetComponent<Brick>().brickType == Brick.Type.normal && isCollisionBrick)
+            if (coll.gameObject.GetComponent<Brick>().brickType == BrickType.CanDestroy && isCollisionBrick)
             {
                 SoundManager.instance.PlayOtherSound(SoundManager.instance.boxAudio, SoundManager.instance.BoxFracture);
                 Destroy(coll.gameObject);

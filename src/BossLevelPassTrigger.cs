@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BossLevelPassTrigger : MonoBehaviour
+{
+    public static BossLevelPassTrigger instance;
+
+    public void PassBossLevel()
+    {
+    }
+}

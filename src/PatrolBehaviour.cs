@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PatrolBehaviour : MonoBehaviour
+{
+    public bool isControllInCameraMove = true;
+}
