@@ -21,6 +21,17 @@ public abstract class GameTest : IDisposable
         Host.Frames(2);
     }
 
+    /// <summary>Boots, then loads a level scene (World1-1 unless named) with the player at start.</summary>
+    protected static GameObject Level(Action content = null, string scene = "World1-1", Vector3 start = default(Vector3))
+    {
+        Boot();
+        GameObject player = null;
+        Host.Scene(scene, () => player = Scenes.BuildLevel(start, content));
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Host.Frames(2);
+        return GameObject.FindGameObjectWithTag(Tags.player);
+    }
+
     public virtual void Dispose()
     {
         Assert.Empty(Host.Exceptions);
