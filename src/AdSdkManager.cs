@@ -139,7 +139,7 @@ public class AdSdkManager : MonoBehaviour
     /// </summary>
     public void OpenBannerAdvertising()
     {
-      
+        myAdSDK?.OpenBannerAd();
     }
 
     /// <summary>
@@ -156,7 +156,10 @@ public class AdSdkManager : MonoBehaviour
     /// <param name="playChance">播放（展示）概率 1=100%</param>
     public void OpenInterstitialAdvertising(float playChance = 1)
     {
-       
+        if (UnityEngine.Random.value < playChance)
+        {
+            myAdSDK?.OpenInterstitialAd();
+        }
     }
 
     /// <summary>

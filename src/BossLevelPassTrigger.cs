@@ -1,10 +1,25 @@
 using UnityEngine;
 
-public class BossLevelPassTrigger : MonoBehaviour
+/// <summary>
+/// The boss level's flag: a boss's death passes the level through PassBossLevel, which opens the
+/// boss victory panel instead of the normal one.
+/// </summary>
+public class BossLevelPassTrigger : PassLevelTrigger
 {
     public static BossLevelPassTrigger instance;
 
+    private void Awake()
+    {
+        instance = this;
+    }
+
     public void PassBossLevel()
     {
+        PassLevel();
+    }
+
+    protected override void OpenVectoryPanel()
+    {
+        GameUImanager.instance.setBossLevelVectoryPanelActiveTrue();
     }
 }

@@ -20,28 +20,36 @@ public class PassLevelTrigger : MonoBehaviour
     {
         if (coll.gameObject.tag == "Player")
         {
-            SoundManager.instance.invincibleSoundStop();
-            MusicManager.instance.musicContinue();
-            SoundManager.instance.PlayOtherSound(SoundManager.instance.otherAudio, SoundManager.instance.Player_PassLevelFlag);
-
-            Init();
-
             coll.gameObject.GetComponent<SmartPlatformController>().isUpdate = true;
             coll.gameObject.GetComponent<SmartPlatformController>().m_animator.SetTrigger(SmartPlatformController.eState.Idle.ToString());
 
-            // The first child's name keys the level this flag unlocks. The key check uses the
-            // dictionary as it was before LoadXml. The state moves from 0 to 1 only if it is still
-            // 0.
-            if (XmlManager.Instance.levelInfoDict.ContainsKey(transform.GetChild(0).gameObject.name))
-            {
-                XmlManager.Instance.LoadXml();
-                if (XmlManager.Instance.levelInfoDict[transform.GetChild(0).gameObject.name].state == 0)
-                {
-                    XmlManager.Instance.UpdateXml(transform.GetChild(0).gameObject.name, "State", 1);
-                }
-            }
+            PassLevel();
             saveMamioState(coll.gameObject);
             Debug.Log("Pass Game!!!");
+        }
+    }
+
+    /// <summary>
+    /// Passes the active level and makes the level named by the first child openable.
+    /// </summary>
+    protected void PassLevel()
+    {
+        SoundManager.instance.invincibleSoundStop();
+        MusicManager.instance.musicContinue();
+        SoundManager.instance.PlayOtherSound(SoundManager.instance.otherAudio, SoundManager.instance.Player_PassLevelFlag);
+
+        Init();
+
+        // The first child's name keys the level this flag unlocks. The key check uses the
+        // dictionary as it was before LoadXml. The state moves from 0 to 1 only if it is still
+        // 0.
+        if (XmlManager.Instance.levelInfoDict.ContainsKey(transform.GetChild(0).gameObject.name))
+        {
+            XmlManager.Instance.LoadXml();
+            if (XmlManager.Instance.levelInfoDict[transform.GetChild(0).gameObject.name].state == 0)
+            {
+                XmlManager.Instance.UpdateXml(transform.GetChild(0).gameObject.name, "State", 1);
+            }
         }
     }
 
@@ -80,6 +88,11 @@ public class PassLevelTrigger : MonoBehaviour
             KeysManager.instance.RemoveKeyData();
         }
 
+        OpenVectoryPanel();
+    }
+
+    protected virtual void OpenVectoryPanel()
+    {
         GameUImanager.instance.setVectoryPanelActiveTrue();
     }
 
