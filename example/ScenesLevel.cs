@@ -67,6 +67,9 @@ public static partial class Scenes
         SmartPlatformController controller = player.AddComponent<SmartPlatformController>();
         controller.smallStarEffect = Effect("SmallStarEffect");
         controller.bigStarEffect = Effect("BigStarEffect");
+        controller.bullet = BulletPrefab();
+        controller.walkSpeed = 3f;
+        controller.jumpSpeed = 8f;
 
         GameObject small = Make("Player_Small", player.transform, Tags.Player_Small);
         small.transform.localScale = new Vector3(0.18f, 0.18f, 1);
