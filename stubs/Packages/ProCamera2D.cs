@@ -7,39 +7,37 @@ using UnityEngine;
 
 namespace Com.LuisPedroFonseca.ProCamera2D
 {
-    public class CameraTarget
-    {
-        public Transform TargetTransform;
-        public float TargetInfluenceH = 1f;
-        public float TargetInfluenceV = 1f;
-        public Vector2 TargetOffset;
-    }
-
     public class ProCamera2D : MonoBehaviour
     {
-        public List<CameraTarget> CameraTargets = new List<CameraTarget>();
-
-        public CameraTarget AddCameraTarget(Transform targetTransform, float targetInfluenceH = 1f, float targetInfluenceV = 1f, float duration = 0f, Vector2 targetOffset = default(Vector2))
+        private class CameraTarget
         {
-            var target = new CameraTarget { TargetTransform = targetTransform, TargetInfluenceH = targetInfluenceH, TargetInfluenceV = targetInfluenceV, TargetOffset = targetOffset };
-            CameraTargets.Add(target);
-            return target;
+            public Transform TargetTransform;
+            public float TargetInfluenceH;
+            public float TargetInfluenceV;
+        }
+
+        private readonly List<CameraTarget> cameraTargets = new List<CameraTarget>();
+
+        public void AddCameraTarget(Transform targetTransform, float targetInfluenceH = 1f, float targetInfluenceV = 1f, float duration = 0f)
+        {
+            cameraTargets.Add(new CameraTarget { TargetTransform = targetTransform, TargetInfluenceH = targetInfluenceH, TargetInfluenceV = targetInfluenceV });
         }
 
         public void RemoveAllCameraTargets(float duration = 0f)
         {
-            CameraTargets.Clear();
+            cameraTargets.Clear();
         }
 
+        /// <summary>The camera stands at its targets' position, weighted by their influences.</summary>
         private void LateUpdate()
         {
             float x = 0, y = 0, weightH = 0, weightV = 0;
-            foreach (CameraTarget target in CameraTargets)
+            foreach (CameraTarget target in cameraTargets)
             {
                 if (target.TargetTransform == null) continue;
                 Vector3 p = target.TargetTransform.position;
-                x += (p.x + target.TargetOffset.x) * target.TargetInfluenceH;
-                y += (p.y + target.TargetOffset.y) * target.TargetInfluenceV;
+                x += p.x * target.TargetInfluenceH;
+                y += p.y * target.TargetInfluenceV;
                 weightH += target.TargetInfluenceH;
                 weightV += target.TargetInfluenceV;
             }
@@ -108,7 +106,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class MinMaxSliderAttribute : Attribute
     {
-        public readonly float Min, Max;
-        public MinMaxSliderAttribute(float min, float max) { Min = min; Max = max; }
+        public MinMaxSliderAttribute(float min, float max) { }
     }
 }

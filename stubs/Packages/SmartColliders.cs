@@ -38,7 +38,6 @@ namespace CreativeSpore.SmartColliders
     public class SmartContactPoint
     {
         public Vector3 normal;
-        public Vector3 point;
     }
 
     public class SmartCollision2D
@@ -46,7 +45,6 @@ namespace CreativeSpore.SmartColliders
         public Collider2D collider;
         public GameObject gameObject;
         public SmartContactPoint[] contacts;
-        public Transform transform { get { return gameObject.transform; } }
     }
 }
 

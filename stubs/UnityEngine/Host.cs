@@ -139,7 +139,7 @@ namespace UnityEngine
             {
                 collider = ColliderOf(other),
                 gameObject = other,
-                contacts = new[] { new SmartContactPoint { normal = normal, point = other.transform.position } },
+                contacts = new[] { new SmartContactPoint { normal = normal } },
             };
         }
     }
