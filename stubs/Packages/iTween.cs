@@ -77,7 +77,7 @@ public class iTween : MonoBehaviour
             Destroy(this);
             return;
         }
-        clock = delay;
+        clock -= time;
         if (loopType == LoopType.pingPong) forward = !forward;
         else Apply(0f);
     }
