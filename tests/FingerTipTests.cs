@@ -1,0 +1,30 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 38, FingerTip: the pointer eases out to its offset and back, over and over.</summary>
+public class FingerTipTests : GameTest
+{
+    [Fact]
+    public void TheFingerTipPingPongsBetweenItsStartAndTheOffset()
+    {
+        Transform finger = null;
+        Host.Build(() =>
+        {
+            finger = Scenes.Make("FingerTip").transform;
+            finger.position = new Vector3(100, 50, 0);
+            finger.gameObject.AddComponent<FingerTip>();
+        });
+        Host.Run(0.5f);
+        Assert.Equal(100f - 35f * 0.25f, finger.position.x, 2);
+        Host.Run(0.5f);
+        Assert.Equal(65f, finger.position.x, 1);
+        Assert.Equal(85f, finger.position.y, 1);
+        Host.Run(0.5f);
+        Assert.Equal(100f - 35f * 0.25f, finger.position.x, 2);
+        Host.Run(0.5f);
+        Assert.Equal(100f, finger.position.x, 1);
+        Assert.Equal(50f, finger.position.y, 1);
+        Host.Run(1f);
+        Assert.Equal(65f, finger.position.x, 1);
+    }
+}
