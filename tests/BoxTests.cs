@@ -107,6 +107,9 @@ public class BoxTests : GameTest
         if (!byPlayer) other.AddComponent<BoxCollider2D>();
         Host.SmartCollisionStay(box.gameObject, other, new Vector2(x, y));
         Host.SmartCollisionStay(brick.gameObject, other, new Vector2(x, y));
+        Host.Frames(3);
+        Assert.Equal(2f, box.transform.position.y);
+        Assert.Equal(2f, brick.transform.position.y);
         Host.Run(0.25f);
 
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<Coins>());
