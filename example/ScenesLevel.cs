@@ -109,7 +109,8 @@ public static partial class Scenes
     /// <summary>The level's UI: counters, timer, stars, keys and the panels GameUImanager opens.</summary>
     public static void BuildLevelUI()
     {
-        GameObject canvas = Make("Canvas", null, Tags.Canvas);
+        GameObject canvas = new GameObject("Canvas", typeof(RectTransform));
+        canvas.tag = Tags.Canvas;
 
         Label("Coins", canvas.transform).gameObject.AddComponent<CoinsManager>();
         Label("Bullets", canvas.transform).gameObject.AddComponent<BulletManager>();
