@@ -463,6 +463,7 @@ namespace UnityEngine
             RunCoroutines(true);
             RunDestroys();
             if (pendingScene != null) LoadPendingScene();
+            objects.RemoveAll(g => g.destroyed);
             Input.EndFrame();
         }
 
