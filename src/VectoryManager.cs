@@ -102,12 +102,9 @@ public class VectoryManager : MonoBehaviour
             addCoinCount++;
             PlayerPrefs.SetInt("Coins", mCoins);
             vectoryCoinsText.text = PlayerPrefs.GetInt("Coins", 0).ToString();
-
-            // Cleared inside the loop, so the handle is null after the first tick and the later
-            // stop calls do not stop it.
-            countDownCor = null;
         }
-
+        // Cleared only once the count is over, so leaving the panel stops a count still running.
+        countDownCor = null;
     }
 
 
