@@ -69,8 +69,8 @@ public static partial class Scenes
         return worm;
     }
 
-    /// <summary>A Crocodile patrolling from its place to end, under the CrocodileManager's trigger
-    /// area that pauses the patrol while the player is inside.</summary>
+    /// <summary>A Crocodile patrolling from its place to end, the only child of the CrocodileManager's
+    /// trigger area that pauses the patrol while the player is inside.</summary>
     public static Crocodile BuildCrocodile(Vector3 position, Vector3 end)
     {
         GameObject area = Make("CrocodileManager");
@@ -82,7 +82,8 @@ public static partial class Scenes
         go.AddComponent<Animator>();
         Renderer(go);
         PatrolBehaviour patrol = go.AddComponent<PatrolBehaviour>();
-        patrol.pathPoints = new[] { Make("PathStart", area.transform).transform, Make("PathEnd", area.transform).transform };
+        patrol.pathPoints = new[] { Make("CrocodilePathStart").transform, Make("CrocodilePathEnd").transform };
+        patrol.pathPoints[0].position = position;
         patrol.pathPoints[1].position = end;
         Crocodile crocodile = go.AddComponent<Crocodile>();
         crocodile.smokeEffect = Effect("Smoke");

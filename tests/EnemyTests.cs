@@ -223,6 +223,10 @@ public class EnemyTests : PlayerTest
         player.transform.position = new Vector3(-30, 0, 0);
         Host.Run(1f);
         Assert.Equal(4f, croc.position.x, 1);
+        Host.TriggerEnter(croc.gameObject, Object.Instantiate(Scenes.BulletPrefab()));
+        Host.Run(1.05f);
+        Assert.False(croc);
+        Host.TriggerEnter(Find("CrocodileManager"), player);
         GameUImanager.instance.setVectoryPanelActiveTrue();
         Host.Frame();
         Assert.False(Find("CrocodileManager"));
