@@ -43,16 +43,15 @@ public static partial class Scenes
         for (int i = 0; i < 3; i++)
         {
             draw.rewardCards[i] = Make("Card" + i, panel.transform);
-            draw.rewardCards[i].AddComponent<Image>();
             draw.rewardCards[i].AddComponent<Button>();
-            draw.Rewards[i] = Prefab("RewardFace" + i, typeof(Image));
+            draw.Rewards[i] = Prefab("RewardFace" + i);
         }
-        draw.cardBack = Prefab("CardBack", typeof(Image));
-        draw.bullet = Prefab("BulletReward", typeof(Image));
-        draw.coins_Double = Prefab("DoubleCoinsReward", typeof(Image));
-        draw.coins_Mutiple50 = Prefab("FiftyCoinsReward", typeof(Image));
-        draw.oneLife = Prefab("LifeReward", typeof(Image));
-        draw.egg = Prefab("EggReward", typeof(Image));
+        draw.cardBack = Prefab("CardBack");
+        draw.bullet = Prefab("BulletReward");
+        draw.coins_Double = Prefab("DoubleCoinsReward");
+        draw.coins_Mutiple50 = Prefab("FiftyCoinsReward");
+        draw.oneLife = Prefab("LifeReward");
+        draw.egg = Prefab("EggReward");
         draw.WatchAdsBtn = Make("WatchAdsBtn", panel.transform);
         draw.LoadAdFailedPanel = Make("LoadAdFailedPanel", panel.transform);
         draw.LoadAdFailedPanel.AddComponent<LoadAdFailed>();

@@ -55,16 +55,13 @@ public static partial class Scenes
     {
         GameObject go = Place("PushBrick", position, false);
         go.AddComponent<Rigidbody2D>();
-        Renderer(go);
         return go.AddComponent<PushBrick>();
     }
 
     /// <summary>A platform that falls away a second after the player stands on it.</summary>
     public static DangerBrick BuildDangerBrick(Vector3 position)
     {
-        GameObject go = Place("DangerBrick", position, false);
-        Renderer(go);
-        return go.AddComponent<DangerBrick>();
+        return Place("DangerBrick", position, false).AddComponent<DangerBrick>();
     }
 
     /// <summary>A lift: its board rises from start; leaving the plate's area puts it back at start.</summary>
@@ -75,7 +72,6 @@ public static partial class Scenes
         GameObject board = Place("LiftBoard", start, false);
         board.tag = Tags.LiftBoard;
         board.layer = 15;
-        Renderer(board, 2f, 0.5f);
         board.AddComponent<BoardMove>().speed = speed;
         return lift;
     }
@@ -86,8 +82,7 @@ public static partial class Scenes
         GameObject go = Make("CircularMovingObjects");
         go.transform.position = centre;
         CircularMovingObjects circle = go.AddComponent<CircularMovingObjects>();
-        for (int i = 0; i < count; i++) circle.ObjectList.Add(Place("Platform" + i, centre, false).transform);
-        foreach (Transform platform in circle.ObjectList) platform.SetParent(go.transform);
+        for (int i = 0; i < count; i++) circle.ObjectList.Add(Make("Platform" + i, go.transform).transform);
         circle.Radious = radius;
         circle.Frequency = period;
         return circle;
@@ -97,7 +92,6 @@ public static partial class Scenes
     public static OneWayTrip BuildOneWayPlatform(Vector3 position, Vector3 end, float speed)
     {
         GameObject go = Place("OneWayPlatform", position, true);
-        Renderer(go, 2f, 0.5f);
         PatrolBehaviour patrol = go.AddComponent<PatrolBehaviour>();
         patrol.pathPoints = new[] { Point("TripStart", position), Point("TripEnd", end) };
         patrol.speed = speed;
@@ -110,7 +104,6 @@ public static partial class Scenes
         DemoPirateShip demo = go.AddComponent<DemoPirateShip>();
         demo.PirateShip = Make("PirateShip", go.transform);
         demo.PirateShip.transform.position = position;
-        Renderer(demo.PirateShip, 6f, 4f);
         demo.NoiseScale = 40f;
         return demo;
     }

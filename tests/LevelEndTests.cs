@@ -301,6 +301,8 @@ public class LevelEndTests : PlayerTest
         Assert.Equal(reward == "FiftyCoinsReward" ? "150" : "100", Find("Coins").GetComponent<Text>().text);
         Assert.Equal(reward == "LifeReward" ? 3 : 2, PlayerPrefs.GetInt("ReviveMushroom"));
 
+        draw.LoadADFailed();
+        Assert.True(draw.LoadAdFailedPanel.activeSelf);
         draw.Close();
         Assert.Equal(1f, Time.timeScale);
         Assert.False(draw.gameObject.activeSelf);

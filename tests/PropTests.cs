@@ -83,7 +83,7 @@ public class PropTests : PlayerTest
     }
 
     [Fact]
-    public void AOneWayPlatformWaitsForThePlayerThenPatrolsItsPathSeenOrNot()
+    public void AOneWayPlatformWaitsForThePlayerThenPatrolsItsPathEvenUnseen()
     {
         GameObject player = Level(() => Scenes.BuildOneWayPlatform(new Vector3(2, 0, 0), new Vector3(4, 0, 0), 2f));
         Transform platform = Find("OneWayPlatform").transform;
@@ -92,7 +92,6 @@ public class PropTests : PlayerTest
         Host.TriggerEnter(platform.gameObject, player);
         Host.Run(0.5f);
         Assert.Equal(3f, platform.position.x, 1);
-        player.transform.position = new Vector3(-40, 0, 0);
         Host.Run(0.75f);
         Assert.Equal(3.5f, platform.position.x, 1);
     }

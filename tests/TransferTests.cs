@@ -19,7 +19,7 @@ public class TransferTests : PlayerTest
     public void AnExitWalksThePlayerOnDrawsTheCurtainTeleportsAndGivesTheControlsBack(bool horizontal)
     {
         GameObject exit = null;
-        GameObject player = Level(() =>
+        GameObject player = Level(horizontal ? 2 : 1, () =>
         {
             Scenes.BuildCurtain();
             exit = Scenes.BuildPipe(new Vector3(1, 0, 0), new Vector3(50, 5, 0), horizontal).gameObject;
@@ -45,6 +45,7 @@ public class TransferTests : PlayerTest
         Vector3 walk = horizontal ? new Vector3(2.5f * width, 0.2f, 0) : new Vector3(0, 3.5f * width, 0);
         Assert.Equal(0f, Vector3.Distance(start + walk, player.transform.position), 3);
         Assert.False(Controller(player).isUpdate);
+        Assert.Equal(horizontal ? 0.5f : 1f, player.transform.localScale.y);
         Image curtain = GameObject.FindGameObjectWithTag(Tags.Curtain).GetComponent<Image>();
         Host.Run(0.5f);
         Assert.Equal(0.5f, curtain.fillAmount, 1);
@@ -54,6 +55,7 @@ public class TransferTests : PlayerTest
             Camera.main.GetComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2DParallax>().RootPosition);
         Host.Run(1.4f);
         AssertFrozen(player, true);
+        Assert.Equal(Vector3.one, player.transform.localScale);
         Host.Run(0.1f);
         AssertFrozen(player, false);
         Host.Run(1.5f);
