@@ -84,7 +84,7 @@ public class BossTests : PlayerTest
         for (int jump = 1; jump <= 4; jump++)
         {
             float x = boss.transform.position.x;
-            boss.SendMessage("jump");
+            boss.SendMessage("jump"); // the Jumping clip's event
             rays.SkinBottomRayContacts[0] = false;
             Host.Run(0.8f);
             Assert.Equal(x + 3f, boss.transform.position.x, 2);

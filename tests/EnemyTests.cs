@@ -108,7 +108,7 @@ public class EnemyTests : PlayerTest
 
         GameUImanager.instance.setVectoryPanelActiveTrue();
         Host.Frame();
-        Assert.False(Find("EggManager"));
+        Assert.False(egg.transform.parent.gameObject.activeSelf);
     }
 
     [Fact]
@@ -179,7 +179,7 @@ public class EnemyTests : PlayerTest
         Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Jumping"));
         Assert.Equal(-1f, frog.transform.localScale.x);
 
-        frog.SendMessage("jump");
+        frog.SendMessage("jump"); // the Jumping clip's event
         Rays(frog).SkinBottomRayContacts[0] = false;
         Assert.Equal(5f, frog.GetComponent<Rigidbody2D>().velocity.y);
         Host.Run(0.5f);
@@ -201,7 +201,7 @@ public class EnemyTests : PlayerTest
         Assert.Equal(3f, frog.transform.position.x, 2);
         GameUImanager.instance.setVectoryPanelActiveTrue();
         Host.Frame();
-        Assert.False(Find("FrogManager"));
+        Assert.False(frog.transform.parent.gameObject.activeSelf);
     }
 
     [Fact]
@@ -213,10 +213,11 @@ public class EnemyTests : PlayerTest
         Transform croc = crocodile.transform;
         Host.Run(1f);
         Assert.Equal(4f, croc.position.x, 1);
-        Host.TriggerEnter(Find("CrocodileManager"), player);
+        GameObject area = croc.parent.gameObject;
+        Host.TriggerEnter(area, player);
         Host.Run(1f);
         Assert.Equal(4f, croc.position.x, 1);
-        Host.TriggerExit(Find("CrocodileManager"), player);
+        Host.TriggerExit(area, player);
         Host.Run(2f);
         Assert.Equal(4f, croc.position.x, 1);
 
@@ -226,10 +227,10 @@ public class EnemyTests : PlayerTest
         Host.TriggerEnter(croc.gameObject, Object.Instantiate(Scenes.BulletPrefab()));
         Host.Run(1.05f);
         Assert.False(croc);
-        Host.TriggerEnter(Find("CrocodileManager"), player);
+        Host.TriggerEnter(area, player);
         GameUImanager.instance.setVectoryPanelActiveTrue();
         Host.Frame();
-        Assert.False(Find("CrocodileManager"));
+        Assert.False(area.activeSelf);
     }
 
     [Fact]
@@ -247,7 +248,7 @@ public class EnemyTests : PlayerTest
         Assert.Equal(270f, worm.transform.eulerAngles.z, 1);
         Animator animator = worm.GetComponent<Animator>();
         Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Crouch"));
-        animator.Play("Walk");
+        animator.Play("Walk"); // the Crouch clip is over
         start = worm.transform.position;
         Host.Run(0.5f);
         Assert.Equal(start.x - 0.5f, worm.transform.position.x, 1);
