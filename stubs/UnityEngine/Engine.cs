@@ -433,7 +433,8 @@ namespace UnityEngine
         {
             frame++;
             Time.unscaledDeltaTime = dt;
-            Time.realtimeSinceStartup += dt;
+            Time.realClock += dt;
+            Time.realtimeSinceStartup = (float)Time.realClock;
             float scaled = dt * Time.timeScale;
             fixedAccumulator += scaled;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
@@ -452,8 +453,10 @@ namespace UnityEngine
                 }
             }
             Time.deltaTimeValue = scaled;
-            Time.time += scaled;
-            Time.timeSinceLevelLoad += scaled;
+            Time.clock += scaled;
+            Time.levelClock += scaled;
+            Time.time = (float)Time.clock;
+            Time.timeSinceLevelLoad = (float)Time.levelClock;
             RunStarts();
             Broadcast("Update");
             RunCoroutines(false);
@@ -493,6 +496,7 @@ namespace UnityEngine
             destroys.RemoveAll(d => IsDead(d.target));
             activeScene = name;
             Time.timeSinceLevelLoad = 0;
+            Time.levelClock = 0;
             BeginDefer();
             try
             {
@@ -646,6 +650,8 @@ namespace UnityEngine
     public static class Time
     {
         internal static float deltaTimeValue;
+        // The clocks add up in double precision, so a second of frames is a second.
+        internal static double clock, levelClock, realClock;
         public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime : deltaTimeValue; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; internal set; }
@@ -664,6 +670,7 @@ namespace UnityEngine
             realtimeSinceStartup = 0;
             timeSinceLevelLoad = 0;
             unscaledDeltaTime = 0;
+            clock = levelClock = realClock = 0;
         }
     }
 
