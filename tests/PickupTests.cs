@@ -74,7 +74,7 @@ public class PickupTests : PlayerTest
         GameObject player = Level(() =>
         {
             Scenes.BuildBox(BoxType.InvincibleBox, new Vector3(0, 2, 0));
-            BuildEgg(new Vector3(1, 0, 0));
+            Scenes.BuildEgg(new Vector3(1, 0, 0)).GetComponent<SmartRectCollider2D>().SkinBottomRayContacts[0] = true;
         });
         Stand(player, true);
         SmartPlatformController controller = Controller(player);
@@ -119,10 +119,7 @@ public class PickupTests : PlayerTest
         {
             Scenes.BuildBox(BoxType.BigBox, new Vector3(0, 2, 0));
             Object.Instantiate(Scenes.CoinPrefab(), new Vector3(2, 0, 0), Quaternion.identity);
-            GameObject flag = Scenes.Make("Flag");
-            flag.AddComponent<BoxCollider2D>().isTrigger = true;
-            flag.AddComponent<PassLevelTrigger>();
-            Scenes.Make("World1-2", flag.transform);
+            Scenes.BuildFlag(new Vector3(10, 0, 0), "World1-2");
         });
         Host.SmartCollisionStay(Find("BigBox"), player, Vector2.down);
         Host.Frame();

@@ -31,19 +31,6 @@ public abstract class PlayerTest : GameTest
         return player.transform.Cast<Transform>().First(t => t.gameObject.tag == tag).gameObject;
     }
 
-    /// <summary>An Egg enemy under its root, as the level scenes hold it.</summary>
-    protected static void BuildEgg(Vector3 position)
-    {
-        GameObject egg = Scenes.Make("Egg", Scenes.Make("EggRoot").transform);
-        egg.transform.position = position;
-        egg.AddComponent<Rigidbody2D>().gravityScale = 0;
-        egg.AddComponent<BoxCollider2D>();
-        egg.AddComponent<Animator>();
-        egg.AddComponent<SmartRectCollider2D>();
-        Scenes.Renderer(egg);
-        egg.AddComponent<Egg>().smokeEffect = Scenes.Effect("Smoke");
-    }
-
     protected static GameObject Find(string name)
     {
         return GameObject.Find(name);
@@ -146,7 +133,7 @@ public class PlayerTests : PlayerTest
     [Fact]
     public void ABulletRollsHopsAndEndsAtAWallOffScreenOrInAnEnemy()
     {
-        GameObject player = Level(() => BuildEgg(new Vector3(4, 0, 0)));
+        GameObject player = Level(() => Scenes.BuildEgg(new Vector3(4, 0, 0)));
         GameObject ground = Scenes.Make("Ground");
         ground.AddComponent<BoxCollider2D>();
         Stand(player, true);
@@ -196,8 +183,9 @@ public class PlayerTests : PlayerTest
     {
         PlayerPrefs.SetInt("ReviveMushroom", 3);
         PlayerPrefs.SetInt("NowBulletNum", 4);
-        GameObject player = Level(3, () => BuildEgg(new Vector3(1, 0, 0)));
+        GameObject player = Level(3, () => Scenes.BuildEgg(new Vector3(1, 0, 0)));
         SmartPlatformController controller = Controller(player);
+        Host.Frame();
         GameObject egg = Find("Egg");
 
         Host.TriggerEnter(egg, player);
