@@ -29,7 +29,6 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public float gravityScale = 1f;
         public float mass = 1f;
@@ -88,18 +87,6 @@ namespace UnityEngine
         public Vector2 offset;
         public bool usedByComposite;
 
-        public Rigidbody2D attachedRigidbody { get { return GetComponentInParentBody(); } }
-
-        private Rigidbody2D GetComponentInParentBody()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                Rigidbody2D rb = t.gameObject.GetComponent<Rigidbody2D>();
-                if (rb != null) return rb;
-            }
-            return null;
-        }
-
         protected virtual Vector2 LocalSize { get { return Vector2.one; } }
 
         public Bounds bounds
@@ -142,7 +129,6 @@ namespace UnityEngine
         public GameObject gameObject;
         public Rigidbody2D rigidbody;
         public ContactPoint2D[] contacts;
-        public Vector2 relativeVelocity;
         public Transform transform { get { return gameObject.transform; } }
     }
 
@@ -175,7 +161,6 @@ namespace UnityEngine
         private Sprite m_sprite;
         public Vector2 size;
         public Color color = Color.white;
-        public bool flipX;
 
         public Sprite sprite
         {
@@ -214,7 +199,6 @@ namespace UnityEngine
         [NonSerialized] private string state = "";
         [NonSerialized] private float stateStart;
         [NonSerialized] private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        [NonSerialized] private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [NonSerialized] public readonly List<string> triggers = new List<string>();
 
         public void SetTrigger(string name)
@@ -222,8 +206,6 @@ namespace UnityEngine
             triggers.Add(name);
             Play(name);
         }
-
-        public void ResetTrigger(string name) { }
 
         public void Play(string stateName)
         {
@@ -233,8 +215,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
-        public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -251,9 +231,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
         public bool loop;
-        public bool mute;
         [NonSerialized] private bool playing;
         [NonSerialized] private bool paused;
         /// <summary>Host side: the clip this source played last (Play or PlayOneShot).</summary>

@@ -158,14 +158,12 @@ namespace UnityEngine
 
         internal static void SendMessage(GameObject go, string methodName, object value, bool hasValue)
         {
-            if (IsDead(go)) return;
+            if (Object.IsNull(go)) return;
             foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray())
             {
                 if (!b.destroyed) Call(b, methodName, value, hasValue);
             }
         }
-
-        private static bool IsDead(Object o) { return Object.IsNull(o); }
 
         private static void Broadcast(string message, bool needsStart = true)
         {
@@ -243,7 +241,7 @@ namespace UnityEngine
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (co.done || IsDead(co.owner) || !co.owner.gameObject.activeInHierarchy) continue;
+                if (co.done || Object.IsNull(co.owner) || !co.owner.gameObject.activeInHierarchy) continue;
                 if (co.Ready(endOfFrame)) Step(co);
             }
         }
@@ -253,14 +251,9 @@ namespace UnityEngine
             invokes.Add((target, method, Time.time + delay));
         }
 
-        internal static void CancelInvoke(MonoBehaviour target, string method)
+        internal static void CancelInvoke(MonoBehaviour target)
         {
-            invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == (object)target && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.target == (object)target);
         }
 
         private static void RunInvokes()
@@ -269,7 +262,7 @@ namespace UnityEngine
             {
                 if (inv.due > Time.time + 1e-5f) continue;
                 invokes.Remove(inv);
-                if (!IsDead(inv.target)) Call(inv.target, inv.method);
+                if (!Object.IsNull(inv.target)) Call(inv.target, inv.method);
             }
         }
 
@@ -282,7 +275,7 @@ namespace UnityEngine
 
         internal static void DestroyNow(Object obj)
         {
-            if (IsDead(obj)) return;
+            if (Object.IsNull(obj)) return;
             if (obj is GameObject go)
             {
                 if (go.activeInHierarchy) Deactivate(go);
@@ -316,7 +309,7 @@ namespace UnityEngine
             if (c is MonoBehaviour b)
             {
                 StopCoroutines(b, null);
-                CancelInvoke(b, null);
+                CancelInvoke(b);
                 if (b.awoken) Call(b, "OnDestroy");
                 behaviours.Remove(b);
             }
@@ -337,7 +330,7 @@ namespace UnityEngine
 
         internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object
         {
-            if (IsDead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null) throw new NotSupportedException("Instantiate of " + original.GetType().Name);
             var map = new Dictionary<Object, Object>();
@@ -493,7 +486,7 @@ namespace UnityEngine
             {
                 DestroyNow(go);
             }
-            destroys.RemoveAll(d => IsDead(d.target));
+            destroys.RemoveAll(d => Object.IsNull(d.target));
             activeScene = name;
             Time.timeSinceLevelLoad = 0;
             Time.levelClock = 0;
@@ -580,11 +573,6 @@ namespace UnityEngine
             Engine.Invoke(this, methodName, time);
         }
 
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -639,8 +627,6 @@ namespace UnityEngine
                     return op.isDone;
                 case Coroutine other:
                     return other.done;
-                case CustomYieldInstruction custom:
-                    return !custom.keepWaiting && yieldFrame < Engine.frame;
                 default:
                     return yieldFrame < Engine.frame;
             }
@@ -659,7 +645,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; internal set; }
         public static float timeSinceLevelLoad { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static int frameCount { get { return Engine.frame; } }
 
         internal static void ResetAll()
         {
@@ -678,12 +663,10 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
         public static float GetAxis(string axisName)
         {
@@ -702,7 +685,6 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             down.Clear();
-            up.Clear();
             ETCInput.EndFrame();
         }
 
@@ -710,7 +692,6 @@ namespace UnityEngine
         {
             held.Clear();
             down.Clear();
-            up.Clear();
             axes.Clear();
             ETCInput.ResetAll();
         }

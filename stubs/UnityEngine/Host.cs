@@ -82,7 +82,7 @@ namespace UnityEngine
 
         public static void Release(KeyCode key)
         {
-            if (Input.held.Remove(key)) Input.up.Add(key);
+            Input.held.Remove(key);
         }
 
         public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }

@@ -107,14 +107,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         /// <summary>Every change is written at once, so a later start sees it.</summary>
         public static void Save()
         {
@@ -131,8 +123,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
 
     public static class Debug
@@ -140,7 +130,6 @@ namespace UnityEngine
         internal static readonly List<string> messages = new List<string>();
 
         public static void Log(object message) { Write("", message); }
-        public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
         public static void LogException(Exception e) { Write("Exception: ", e); }
 
@@ -277,8 +266,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     /// <summary>A load happens at the end of the frame; the host's builder makes the scene.</summary>
     public static class SceneManager
