@@ -29,6 +29,7 @@ namespace UnityEngine
             AndroidJavaObject.calls.Clear();
             Random.InitState(0);
             Application.dataPath = persistentDataPath ?? Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Application.dataPath);
             PlayerPrefs.Forget();
         }
 

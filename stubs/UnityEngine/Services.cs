@@ -32,8 +32,8 @@ namespace UnityEngine
                 {
                     dataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")
                         ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GamesGraphicsMedia", "Platformer");
+                    Directory.CreateDirectory(dataPath);
                 }
-                Directory.CreateDirectory(dataPath);
                 return dataPath;
             }
         }
