@@ -140,6 +140,7 @@ public class ShopManager : MonoBehaviour
             {
                 KeysManager.instance.RemoveKeyData();
             }
+            GameManager.Instance.KeysNamesList.Clear(); // on the map the level's KeysManager is gone
 
             PlayerPrefs.SetInt("ReviveMushroom", 3);  //死亡后重新初始化重生蘑菇数
             UnlockLevelStarManager.Instance.RemoveStarData();

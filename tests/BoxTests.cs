@@ -123,10 +123,14 @@ public class BoxTests : GameTest
     {
         Brick brick = null;
         GameObject player = Level(() => brick = Scenes.BuildBrick(BrickType.CanDestroy, new Vector3(0, 2, 0)));
-        HitFromBelow(brick, player);
-        Host.Run(0.1f);
-        Assert.True(brick.transform.position.y > 2.15f);
-        Host.Run(0.15f);
+        HitFromBelow(brick, player); // the small form and its collider child each shake it
+        float top = 2f;
+        for (int i = 0; i < 15; i++)
+        {
+            Host.Frame();
+            top = Math.Max(top, brick.transform.position.y);
+        }
+        Assert.Equal(2.2f, top, 3);
         Assert.Equal(2f, brick.transform.position.y, 3);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<BlockBreak>());
 

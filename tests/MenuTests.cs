@@ -270,6 +270,7 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt("ReviveMushroom", 1);
         PlayerPrefs.SetInt("NowBulletNum", 4);
         GameManager.Instance.unlockLevelStarList.Add("Star1");
+        GameManager.Instance.KeysNamesList.Add("Key1");
         GameManager.Instance.isGoCheckPoint = true;
         GameManager.Instance.mamioState = 2;
         Time.timeScale = 0;
@@ -283,6 +284,9 @@ public class MenuTests : GameTest
         Assert.Equal(1, GameManager.Instance.mamioState);
         Assert.Equal(1, Time.timeScale);
         Assert.False(GameManager.Instance.isRemindCostMoneyBuyCoins);
+        SceneManager.LoadScene("World1-1");
+        Host.Frames(2);
+        Assert.Equal(0, KeysManager.instance.keyNum);
     }
 
     // ---- 9 Settings ----

@@ -1,7 +1,9 @@
 // Stand-in for the iTween package (not the real package), written from the game's calls: MoveAdd,
 // MoveTo and ScaleTo move an object over scaled time, each tween a component on its object, so
-// several run side by side; Stop ends them without their oncomplete.
+// tweens of different methods run side by side, but only one of a method; Stop ends them without
+// their oncomplete.
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -63,6 +65,7 @@ public class iTween : MonoBehaviour
         if (!running)
         {
             running = true;
+            if (EndsAtStart()) return;
             Begin();
             Callback("onstart");
         }
@@ -80,6 +83,24 @@ public class iTween : MonoBehaviour
         clock -= time;
         if (loopType == LoopType.pingPong) forward = !forward;
         else Apply(0f);
+    }
+
+    /// <summary>
+    /// A tween that starts while another of its method runs on the object: if every argument is
+    /// equal the new one ends, otherwise the running one does.
+    /// </summary>
+    private bool EndsAtStart()
+    {
+        foreach (iTween other in GetComponents<iTween>())
+        {
+            if (other == this || other.kind != kind || !other.running || other.stopped) continue;
+            bool same = other.args.Count == args.Count && args.Keys.Cast<object>().All(key => Equals(args[key], other.args[key]));
+            iTween ended = same ? this : other;
+            ended.stopped = true;
+            Destroy(ended);
+            if (same) return true;
+        }
+        return false;
     }
 
     private void Begin()
