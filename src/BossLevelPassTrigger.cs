@@ -13,6 +13,7 @@ public class BossLevelPassTrigger : PassLevelTrigger
         instance = this;
     }
 
+    /// <summary>Passes the boss level; a boss calls it when it dies.</summary>
     public void PassBossLevel()
     {
         PassLevel();

@@ -91,6 +91,7 @@ public class PassLevelTrigger : MonoBehaviour
         OpenVectoryPanel();
     }
 
+    /// <summary>Opens the victory panel; the boss level's flag opens its own.</summary>
     protected virtual void OpenVectoryPanel()
     {
         GameUImanager.instance.setVectoryPanelActiveTrue();

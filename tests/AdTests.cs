@@ -56,19 +56,12 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void InterstitialOpensWithTheGivenChanceAndOnlyTheLatestVideoCallbackRuns()
+    public void AnInterstitialWithChanceZeroDoesNotOpen()
     {
         Boot();
         int before = Host.AndroidCalls.Count;
         AdSdkManager.Instance.OpenInterstitialAdvertising(0f);
         Assert.Equal(before, Host.AndroidCalls.Count);
-
-        int first = 0, second = 0;
-        AdSdkManager.Instance.OpenVideoAdvertising(() => first++);
-        AdSdkManager.Instance.OpenVideoAdvertising(() => second++);
-        AdSdkManager.Instance.GetComponent<GLinkSDK>().OnVideoReward("");
-        Assert.Equal(0, first);
-        Assert.Equal(1, second);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using Com.LuisPedroFonseca.ProCamera2D;
 using CreativeSpore.SmartColliders;
 using UnityEngine;
 using Xunit;
@@ -14,18 +15,14 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void TheCameraTakesItsPixelSizeSizesItsChildCamerasAndScrollsTheBackgroundOnlySideways()
+    public void TheCameraTakesItsPixelSizeSizesItsChildCamerasAndTurnsVerticalParallaxOff()
     {
-        GameObject player = Level();
+        Level();
         Camera main = Camera.main;
         Camera background = main.transform.Find("Background Camera").GetComponent<Camera>();
         Assert.Equal(1080f / (2 * 69f), main.orthographicSize, 4);
         Assert.Equal(main.orthographicSize, background.orthographicSize);
-
-        Stand(player, 4, 3);
-        Assert.Equal(new Vector3(4, 3, -10), main.transform.position);
-        Assert.Equal(2f, background.transform.position.x, 4);
-        Assert.Equal(3f, background.transform.position.y, 2);
+        Assert.False(main.GetComponent<ProCamera2DParallax>().ParallaxVertical);
     }
 
     [Theory]

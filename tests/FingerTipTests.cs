@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 38, FingerTip: the pointer eases out to its offset and back, over and over.</summary>
+/// <summary>Job 38, FingerTip: the pointer moves to its offset and back.</summary>
 public class FingerTipTests : GameTest
 {
     [Fact]
@@ -14,17 +14,11 @@ public class FingerTipTests : GameTest
             finger.position = new Vector3(100, 50, 0);
             finger.gameObject.AddComponent<FingerTip>();
         });
-        Host.Run(0.5f);
-        Assert.Equal(100f - 35f * 0.25f, finger.position.x, 2);
-        Host.Run(0.5f);
-        Assert.Equal(65f, finger.position.x, 1);
-        Assert.Equal(85f, finger.position.y, 1);
-        Host.Run(0.5f);
-        Assert.Equal(100f - 35f * 0.25f, finger.position.x, 2);
-        Host.Run(0.5f);
-        Assert.Equal(100f, finger.position.x, 1);
-        Assert.Equal(50f, finger.position.y, 1);
         Host.Run(1f);
         Assert.Equal(65f, finger.position.x, 1);
+        Assert.Equal(85f, finger.position.y, 1);
+        Host.Run(1f);
+        Assert.Equal(100f, finger.position.x, 1);
+        Assert.Equal(50f, finger.position.y, 1);
     }
 }

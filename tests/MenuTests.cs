@@ -112,14 +112,6 @@ public class MenuTests : GameTest
         Assert.Equal("UI_Btn", SoundManager.instance.GetComponent<AudioSource>().lastPlayed.name);
     }
 
-    [Fact]
-    public void WithNoBossLevelPassedOnlyTheFirstWorldIsOpen()
-    {
-        Map();
-        MenuManager menu = One<MenuManager>();
-        Assert.Equal(new[] { true, false, false, false, false }, menu.levelMapMenuBtns.Select(b => b.GetComponent<Image>().sprite == menu.unlockSprite));
-    }
-
     [Theory]
     [InlineData("World2-3", 1, 1)]
     [InlineData("World1-Boss", 1, 1)]

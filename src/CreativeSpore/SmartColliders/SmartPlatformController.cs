@@ -35,7 +35,7 @@ namespace CreativeSpore.SmartColliders
         [HideInInspector] public Transform CheckPoint;
 
         private eState m_state = eState.Idle;
-        /// <summary>The animator the current state's trigger went to; a new form's animator gets it again.</summary>
+        // The animator the current state's trigger went to; a new form's animator gets it again.
         private Animator m_stateAnimator;
         private bool isDead;
         private Rigidbody2D m_rigidbody2d;
@@ -101,7 +101,8 @@ namespace CreativeSpore.SmartColliders
 
         void Update()
         {
-            // While another script moves the player (isUpdate), the controller keeps the state it was given.
+            // While another script moves the player (isUpdate), the controller keeps the state it
+            // was given.
             if (isUpdate)
             {
                 return;
