@@ -8,8 +8,6 @@ using UnityEngine;
 /// </summary>
 public static partial class Scenes
 {
-    public const string Boot = "Boot";
-
     public static AudioClip Clip(string name)
     {
         return new AudioClip(name);

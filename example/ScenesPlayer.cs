@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's bullet template, and the level objects the player meets: checkpoints, kill
-/// colliders, keys, doors and level stars.
+/// The player's bullet template, and the level stars the player meets.
 /// </summary>
 public static partial class Scenes
 {
@@ -14,45 +13,6 @@ public static partial class Scenes
         script.horizontalSpeed = 6f;
         script.verticalSpeed = 3f;
         return bullet;
-    }
-
-    /// <summary>A checkpoint; the parallax root is placed from its own position.</summary>
-    public static CheckPoint BuildCheckPoint(Vector3 position)
-    {
-        GameObject go = Make("CheckPoint");
-        go.transform.position = position;
-        go.AddComponent<BoxCollider2D>().isTrigger = true;
-        CheckPoint checkPoint = go.AddComponent<CheckPoint>();
-        checkPoint.targetRootTransform = go.transform;
-        return checkPoint;
-    }
-
-    /// <summary>A pit's floor: touching it kills the player (PlayerBoxColliderManager).</summary>
-    public static GameObject BuildKillCollider(Vector3 position)
-    {
-        GameObject go = Make("KillCollider", null, Tags.KillPlayerCollider);
-        go.transform.position = position;
-        go.AddComponent<BoxCollider2D>().isTrigger = true;
-        return go;
-    }
-
-    /// <summary>A key: it sits under the level's KeysManager, which hides it once collected.</summary>
-    public static GameObject BuildKey(string name, Vector3 position)
-    {
-        GameObject go = Make(name, GameObject.Find("Keys").transform);
-        go.transform.position = position;
-        go.AddComponent<BoxCollider2D>().isTrigger = true;
-        go.AddComponent<Key>();
-        return go;
-    }
-
-    public static GameObject BuildDoor(Vector3 position)
-    {
-        GameObject go = Make("Door");
-        go.transform.position = position;
-        go.AddComponent<BoxCollider2D>();
-        go.AddComponent<Door>();
-        return go;
     }
 
     /// <summary>A level star; its name (Star1, Star2 or Star3) keys the saved flag.</summary>

@@ -2,7 +2,7 @@ using CreativeSpore.SmartColliders;
 using UnityEngine;
 
 /// <summary>
-/// Prefab templates of the pickups, and the boxes and bricks that hand them out.
+/// Prefab templates of the pickups, and the boxes that hand them out.
 /// </summary>
 public static partial class Scenes
 {
@@ -65,20 +65,5 @@ public static partial class Scenes
         box.Enemys = new GameObject[0];
         box.hardBoxSprite = Blank("HardBox");
         return box;
-    }
-
-    public static Brick BuildBrick(BrickType type, Vector3 position)
-    {
-        GameObject go = Make("Brick");
-        go.transform.position = position;
-        go.AddComponent<BoxCollider2D>();
-        Renderer(go);
-        Brick brick = go.AddComponent<Brick>();
-        brick.brickType = type;
-        brick.coin = CoinPrefab();
-        brick.hardBoxSprite = Blank("HardBrick");
-        brick.BrickBreakEffect = Effect("BrickBreakEffect");
-        brick.BrickBreakEffect.AddComponent<BlockBreak>();
-        return brick;
     }
 }

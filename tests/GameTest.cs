@@ -16,8 +16,8 @@ public abstract class GameTest : IDisposable
     /// <summary>Loads the boot scene, as the engine does at start, and runs its Start messages.</summary>
     protected static void Boot()
     {
-        Host.Scene(Scenes.Boot, Scenes.BuildBoot);
-        Host.Load(Scenes.Boot);
+        Host.Scene("Boot", Scenes.BuildBoot);
+        Host.Load("Boot");
         Host.Frames(2);
     }
 
