@@ -9,7 +9,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeInQuad, easeOutQuad, easeOutCubic, easeInOutSine }
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong }
 
     private enum Kind { MoveAdd, MoveTo, ScaleTo }
 

@@ -7,17 +7,14 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum ForceMode2D { Force, Impulse }
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum RigidbodyType2D { Dynamic, Kinematic }
 
     [Flags]
     public enum RigidbodyConstraints2D
     {
-        None = 0,
         FreezePositionX = 1,
         FreezePositionY = 2,
-        FreezeRotation = 4,
-        FreezePosition = 3,
-        FreezeAll = 7
+        FreezeRotation = 4
     }
 
     /// <summary>Something beside a body that says it stands on the ground (the smart colliders).</summary>
@@ -41,12 +38,6 @@ namespace UnityEngine
         {
             get { return bodyType == RigidbodyType2D.Kinematic; }
             set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
-
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
         }
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
@@ -119,7 +110,6 @@ namespace UnityEngine
         public Vector2 normal;
         public Vector2 point;
         public Collider2D collider;
-        public Collider2D otherCollider;
     }
 
     public class Collision2D
@@ -129,7 +119,6 @@ namespace UnityEngine
         public GameObject gameObject;
         public Rigidbody2D rigidbody;
         public ContactPoint2D[] contacts;
-        public Transform transform { get { return gameObject.transform; } }
     }
 
     public class Sprite : Object
@@ -160,7 +149,6 @@ namespace UnityEngine
     {
         private Sprite m_sprite;
         public Vector2 size;
-        public Color color = Color.white;
 
         public Sprite sprite
         {
@@ -231,7 +219,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
         [NonSerialized] private bool playing;
         [NonSerialized] private bool paused;
         /// <summary>Host side: the clip this source played last (Play or PlayOneShot).</summary>
@@ -264,7 +251,6 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
         public float aspect = 16f / 9f;
-        public bool orthographic = true;
         public Color backgroundColor = Color.black;
 
         /// <summary>The enabled camera tagged MainCamera.</summary>

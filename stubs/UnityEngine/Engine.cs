@@ -194,14 +194,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.ToArray())
-            {
-                if (c.owner == owner && c.stack.Contains(routine)) { c.done = true; coroutines.Remove(c); }
-            }
-        }
-
         internal static void Step(Coroutine co)
         {
             while (!co.done && co.stack.Count > 0)
@@ -547,20 +539,9 @@ namespace UnityEngine
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo m = Engine.FindMethod(GetType(), methodName);
-            return StartCoroutine(m?.Invoke(this, null) as IEnumerator);
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null) Engine.StopCoroutines(this, routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (routine != null) Engine.StopCoroutine(this, routine);
         }
 
         public void StopAllCoroutines()
@@ -699,9 +680,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl
+        Space,
+        A, D, F, S, W,
+        UpArrow, DownArrow, RightArrow, LeftArrow
     }
 }
