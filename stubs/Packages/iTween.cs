@@ -81,8 +81,7 @@ public class iTween : MonoBehaviour
             return;
         }
         clock -= time;
-        if (loopType == LoopType.pingPong) forward = !forward;
-        else Apply(0f);
+        forward = !forward;
     }
 
     /// <summary>
