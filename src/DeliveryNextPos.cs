@@ -19,6 +19,7 @@ public class DeliveryNextPos : MonoBehaviour
 
     private GameObject m_Player;
     private GameObject ShootBtn;
+    private bool isGateBtnDown;
 
     //Set lbankground
     public Color BgColor = new Color(0, 0, 0, 0);
@@ -50,12 +51,22 @@ public class DeliveryNextPos : MonoBehaviour
 
     void Update()
     {
-
+        // The press is read once a frame here; the stay message comes once per physics step, none
+        // or several in a frame, and takes it once.
+        if (Input.GetKeyDown(KeyCode.F) || ETCInput.GetButtonDown("NewShoot"))
+        {
+            isGateBtnDown = true;
+        }
     }
 
 
     private void OnTriggerEnter2D(Collider2D coll)
     {
+        // A press from before the player came in does not use the gate.
+        if (coll.gameObject.tag == "Player")
+        {
+            isGateBtnDown = false;
+        }
         // Shooting is turned off while the player is inside, so the shared button only triggers
         // the gate.
         if (coll.gameObject.tag == "Player" && ShootBtn != null)
@@ -87,8 +98,9 @@ public class DeliveryNextPos : MonoBehaviour
             // Collision and physics are off until ResetSth runs, so the player cannot be hit or
             // fall during the curtain. Pressing again before SetPos runs adds another
             // CurtainManager and queues another teleport.
-            if (Input.GetKeyDown(KeyCode.F) || ETCInput.GetButtonDown("NewShoot"))
+            if (isGateBtnDown)
             {
+                isGateBtnDown = false;
                 m_Player = coll.gameObject;
                 m_Player.GetComponent<SmartPlatformCollider>().EnableCollision2D = false;
                 m_Player.GetComponent<Rigidbody2D>().simulated = false;

@@ -94,6 +94,9 @@ public class TransferTests : PlayerTest
         });
         GameObject gate = Find("Gate");
         Image image = button.GetComponent<Image>();
+        Host.Press(KeyCode.F); // before the player is inside: not a use of the gate
+        Host.Frame();
+        Host.Release(KeyCode.F);
         Host.TriggerEnter(gate, player);
         Assert.Equal("TransferGate", image.sprite.name);
         Assert.False(Controller(player).isShoot);
@@ -103,8 +106,11 @@ public class TransferTests : PlayerTest
 
         if (key) Host.Press(KeyCode.F);
         else Host.Touch("NewShoot", true);
+        Host.Frame(); // no physics step in the press's frame, two in the next
+        Host.TriggerStay(gate, player);
         Host.TriggerStay(gate, player);
         AssertFrozen(player, true);
+        Assert.Single(gate.GetComponents<CurtainManager>());
         Host.Run(1.02f);
         Assert.Equal(new Vector3(30, 0, 0), player.transform.position);
         Host.Run(1f);
