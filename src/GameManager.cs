@@ -20,6 +20,8 @@ public class GameManager : MonoBehaviour
 	[HideInInspector]
 	public List<string> KeysNamesList = new List<string>();
 	[HideInInspector]
+	public int KeysNum;
+	[HideInInspector]
 	public bool isGoCheckPoint;
 
 	[HideInInspector]

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Scene singleton holding collected key names and the usable key count; GameManager keeps the
-/// names across scenes.
+/// Scene singleton holding collected key names and the usable key count; GameManager keeps both
+/// across scenes.
 /// </summary>
 public class KeysManager : MonoBehaviour
 {
@@ -21,7 +21,7 @@ public class KeysManager : MonoBehaviour
             }
 
             //获取keyNum
-            keyNum = GameManager.Instance.KeysNamesList.Count;
+            keyNum = GameManager.Instance.KeysNum;
 
         }
     }
@@ -68,6 +68,8 @@ public class KeysManager : MonoBehaviour
     }
     public void SaveKeyData()//保存钥匙信息至gamemanager中
     {
+        // The keys still held, not the ones spent on doors, come back after a respawn.
+        GameManager.Instance.KeysNum = keyNum;
         if (keysNames.Count > 0)
         {
             foreach (string str in keysNames)

@@ -261,10 +261,14 @@ public class PlayerTests : PlayerTest
         {
             Scenes.BuildCheckPoint(new Vector3(20, 0, 0));
             Scenes.BuildKey("Key1", new Vector3(5, 0, 0));
+            Scenes.BuildKey("Key2", new Vector3(7, 0, 0));
+            Scenes.BuildDoor(new Vector3(8, 0, 0));
             Scenes.BuildLevelStar("Star2", new Vector3(6, 0, 0));
             Scenes.BuildKillCollider(new Vector3(30, -5, 0));
         });
         Host.TriggerEnter(Find("Key1"), player);
+        Host.TriggerEnter(Find("Key2"), player);
+        Host.SmartCollisionStay(Find("Door"), player, Vector2.left); // one key spent
         Host.TriggerEnter(Find("Star2"), player);
         Host.TriggerEnter(Find("CheckPoint"), player);
         Assert.Same(Find("CheckPoint").transform, Controller(player).CheckPoint);
@@ -275,6 +279,7 @@ public class PlayerTests : PlayerTest
         Assert.Equal(20f, player.transform.position.x);
         Assert.Same(Find("CheckPoint").transform, Controller(player).CheckPoint);
         Assert.Null(Find("Key1"));
+        Assert.Null(Find("Key2"));
         Assert.Equal(1, KeysManager.instance.keyNum);
         Assert.Null(Find("Star2"));
         Assert.Equal(new[] { "Star2" }, UnlockLevelStarManager.Instance.starList);
