@@ -41,6 +41,10 @@ public class WatchAdsLuckDraw : MonoBehaviour
         }
 
         WatchAdsBtn.SetActive(true);
+
+        // The game stays paused while the panel is open, each time it opens. Only Close sets
+        // timeScale back to 1.
+        Time.timeScale = 0;
     }
 
     private void Awake()
@@ -50,8 +54,7 @@ public class WatchAdsLuckDraw : MonoBehaviour
 
     void Start()
     {
-        // The game stays paused while the panel is open. Only Close sets timeScale back to 1.
-        Time.timeScale = 0;
+        
     }
 
     void Update()
@@ -60,8 +63,9 @@ public class WatchAdsLuckDraw : MonoBehaviour
     }
 
     /// <summary>
-    /// Cards are flipped face down and enabled before the video ad result is known. WatchADSuccess
-    /// then repeats the flip only while isWatchAdsLuckDraw is still set.
+    /// Cards are flipped face down before the video ad result is known, their buttons still
+    /// disabled. WatchADSuccess enables them, and repeats the flip, only while isWatchAdsLuckDraw
+    /// is still set.
     /// </summary>
     public void WatchAds()
     {
@@ -69,7 +73,7 @@ public class WatchAdsLuckDraw : MonoBehaviour
 
         for (int i = 0; i < rewardCards.Length; i++)
         {
-            rewardCards[i].GetComponent<Button>().enabled = true;
+            rewardCards[i].GetComponent<Button>().enabled = false;
             if (rewardCards[i].transform.childCount > 0)
             {
                 Destroy(rewardCards[i].transform.GetChild(0).gameObject);

@@ -282,6 +282,7 @@ public class LevelEndTests : PlayerTest
         draw.WatchAds();
         Assert.Equal("OpenVideoAd", Host.AndroidCalls.Last().method);
         Assert.False(draw.WatchAdsBtn.activeSelf);
+        Assert.All(cards, c => Assert.False(c.GetComponent<Button>().enabled)); // until the ad is watched
         Host.Frame();
         Reward();
         Host.Frame();
@@ -306,5 +307,7 @@ public class LevelEndTests : PlayerTest
         draw.Close();
         Assert.Equal(1f, Time.timeScale);
         Assert.False(draw.gameObject.activeSelf);
+        draw.gameObject.SetActive(true);
+        Assert.Equal(0f, Time.timeScale);
     }
 }
