@@ -4,10 +4,14 @@ public class LanguageSettings : MonoBehaviour {
     
     /// <summary>
     /// Language codes: 0 English, 1 Simplified Chinese, 2 Traditional Chinese. Any other system
-    /// language falls back to 0. This runs on every launch and overwrites the saved choice.
+    /// language falls back to 0. Only the first launch stores it: a choice saved since stays.
     /// </summary>
     void Awake ()
     {
+        if (PlayerPrefs.HasKey("Language"))
+        {
+            return;
+        }
         if(Application.systemLanguage == SystemLanguage.English)
         {
             PlayerPrefs.SetInt("Language", 0);

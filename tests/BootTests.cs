@@ -86,17 +86,18 @@ public class BootTests : GameTest
     }
 
     [Theory]
-    [InlineData("en_US.UTF-8", 0)]
-    [InlineData("zh_CN.UTF-8", 1)]
-    [InlineData("zh_TW.UTF-8", 2)]
-    [InlineData("fr_FR.UTF-8", 0)]
-    public void LanguageSettingsStoresTheSystemLanguage(string lang, int expected)
+    [InlineData("en_US.UTF-8", -1, 0)]
+    [InlineData("zh_CN.UTF-8", -1, 1)]
+    [InlineData("zh_TW.UTF-8", -1, 2)]
+    [InlineData("fr_FR.UTF-8", -1, 0)]
+    [InlineData("en_US.UTF-8", 2, 2)] // chosen in the menu before this start
+    public void LanguageSettingsStoresTheSystemLanguage(string lang, int saved, int expected)
     {
         string before = Environment.GetEnvironmentVariable("LC_ALL");
         Environment.SetEnvironmentVariable("LC_ALL", lang);
         try
         {
-            PlayerPrefs.SetInt("Language", 7);
+            if (saved >= 0) PlayerPrefs.SetInt("Language", saved);
             Boot();
             Assert.Equal(expected, PlayerPrefs.GetInt("Language"));
         }

@@ -101,6 +101,8 @@ namespace UnityEngine
             return Values.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
         }
 
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+
         public static void SetInt(string key, int value)
         {
             Values[key] = value.ToString(CultureInfo.InvariantCulture);
