@@ -62,12 +62,14 @@ public class PushBrick : MonoBehaviour {
             isCanPush = false;
         }
 
-        // When none of the player's bottom skin rays touch anything, the brick is stopped. A
-        // player jumping or falling off never drags it along.
+        // When none of the bottom skin rays of the player touching the brick touch anything, the
+        // brick is stopped. A player jumping or falling off never drags it along. The touch is
+        // forgotten each frame; the stay message sets it again while it lasts.
         if (Player != null && !Player.GetComponent<SmartPlatformCollider>().SkinBottomRayContacts.Contains(true))
         {
             m_rigidbody2d.velocity = Vector2.zero;
         }
+        Player = null;
     }
 
 

@@ -26,10 +26,14 @@ public class PropTests : PlayerTest
         Host.Run(0.5f);
         Assert.True(body.velocity.y < 0);
         Stand(player, false);
+        Host.SmartCollisionStay(brick.gameObject, player, Vector2.left);
         Host.Frame();
         Assert.Equal(Vector2.zero, body.velocity);
         Host.SmartCollisionStay(brick.gameObject, player, Vector2.left);
         Assert.Equal(1f + 1.84f, brick.transform.position.x, 2);
+
+        Host.Run(0.1f); // the player jumps away from the brick: it falls on
+        Assert.True(body.velocity.y < 0);
     }
 
     [Fact]
