@@ -117,6 +117,12 @@ public class Brick : MonoBehaviour
     }
     private void Shark(GameObject obj)
     {
+        // A contact that lasts several frames shakes the brick once: a later call would take a
+        // raised position for its start.
+        if (obj.GetComponent<iTween>() != null)
+        {
+            return;
+        }
         // The start position is captured before the upward move so that the second tween can
         // return the brick to exactly this point.
         Vector3 pos = obj.transform.position;

@@ -24,6 +24,7 @@ public class CameraRectCtrl : MonoBehaviour
     public bool PlayerIsOnThisRight;
 
     private bool isStartChange = false;
+    private int changeCount;
 
     // Use this for initialization
     void Start()
@@ -93,11 +94,15 @@ public class CameraRectCtrl : MonoBehaviour
 
     /// <summary>
     /// After 3.5 s the box is left wherever the lerp has reached; exiting again restarts the blend
-    /// and starts another timer.
+    /// and starts another timer, and only the last timer ends the blend.
     /// </summary>
     IEnumerator setIsStartChangeFalse()
     {
+        int change = ++changeCount;
         yield return new WaitForSeconds(3.5f);
-        isStartChange = false;
+        if (change == changeCount)
+        {
+            isStartChange = false;
+        }
     }
 }

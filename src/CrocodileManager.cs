@@ -24,7 +24,8 @@ public class CrocodileManager : MonoBehaviour {
     {
         if (coll.gameObject.tag == "Player")
         {
-            if (transform.childCount > 0)
+            // A killed crocodile loses its patrol at once and stays a second longer.
+            if (transform.childCount > 0 && transform.GetChild(0).GetComponent<PatrolBehaviour>() != null)
             {
                 transform.GetChild(0).GetComponent<PatrolBehaviour>().enabled = false;
             }
@@ -35,7 +36,7 @@ public class CrocodileManager : MonoBehaviour {
     {
         if (coll.gameObject.tag == "Player")
         {
-            if (transform.childCount > 0)
+            if (transform.childCount > 0 && transform.GetChild(0).GetComponent<PatrolBehaviour>() != null)
             {
                 transform.GetChild(0).GetComponent<PatrolBehaviour>().enabled = true;
             }

@@ -89,10 +89,15 @@ public class Egg_MiniBoss : MonoBehaviour
     }
 
     /// <summary>
-    /// Public so that Egg_Boss.Kill can clear all its minions. The object is destroyed after 1 s.
+    /// Public so that Egg_Boss.Kill can clear all its minions. The object is destroyed after 1 s;
+    /// a minion already dying stays under miniBosses until then and is not killed again.
     /// </summary>
     public void Kill()
     {
+        if (isDying)
+        {
+            return;
+        }
         SoundManager.instance.PlayOtherSound(SoundManager.instance.otherAudio, SoundManager.instance.Enemy_BeAttacked);
         isDying = true;
         m_animator.SetTrigger("Die");
