@@ -3,7 +3,7 @@ using CreativeSpore.SmartColliders;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 25: the bosses; each one's death passes the boss level (BossLevelPassTrigger).</summary>
+/// <summary>The bosses; each one's death passes the boss level (BossLevelPassTrigger).</summary>
 public class BossTests : PlayerTest
 {
     private static void Stomp(Component boss, GameObject player)

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 16 and 17: boxes and bricks hit from below by the player.</summary>
+/// <summary>Boxes and bricks hit from below by the player.</summary>
 public class BoxTests : GameTest
 {
     private static void HitFromBelow(Component block, GameObject player)

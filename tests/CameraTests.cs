@@ -3,7 +3,7 @@ using CreativeSpore.SmartColliders;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 37: the camera, its zones, and the backgrounds and props that follow it.</summary>
+/// <summary>The camera, its zones, and the backgrounds and props that follow it.</summary>
 public class CameraTests : GameTest
 {
     /// <summary>Puts the player on the ground at the point, so the camera comes to rest there.</summary>

@@ -2,7 +2,7 @@ using CreativeSpore.SmartColliders;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 24: the enemies, and the roots that keep them active only while seen.</summary>
+/// <summary>The enemies, and the roots that keep them active only while seen.</summary>
 public class EnemyTests : PlayerTest
 {
     private static GameObject Build(string enemy, Vector3 at)

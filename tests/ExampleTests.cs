@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7: the game's start, played twice on one data folder.</summary>
+/// <summary>The game's start, played twice on one data folder.</summary>
 public class ExampleTests : GameTest
 {
     [Fact]

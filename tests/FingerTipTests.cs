@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 38, FingerTip: the pointer moves to its offset and back.</summary>
+/// <summary>FingerTip: the pointer moves to its offset and back.</summary>
 public class FingerTipTests : GameTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 30-34: the level's end and its victory panel, the level's own UI, the lucky draw.</summary>
+/// <summary>The level's end and its victory panel, the level's own UI, the lucky draw.</summary>
 public class LevelEndTests : PlayerTest
 {
     private static int Coins { get { return PlayerPrefs.GetInt("Coins"); } }

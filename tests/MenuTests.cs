@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 5 to 13: the title, the world map ("Level") and its panels.</summary>
+/// <summary>The title, the world map ("Level") and its panels.</summary>
 public class MenuTests : GameTest
 {
     private const string Transition = "TransitionScene";

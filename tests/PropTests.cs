@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 38: platforms and props (FingerTip has its own test).</summary>
+/// <summary>Platforms and props (FingerTip has its own test).</summary>
 public class PropTests : PlayerTest
 {
     [Fact]

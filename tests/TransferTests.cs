@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 36: exits and gates that move the player behind the curtain (CurtainManager).</summary>
+/// <summary>Exits and gates that move the player behind the curtain (CurtainManager).</summary>
 public class TransferTests : PlayerTest
 {
     private static void AssertFrozen(GameObject player, bool frozen)
