@@ -33,10 +33,10 @@ public class WatchAdsLuckDraw : MonoBehaviour
                 // for that frame the old child still counts next to the new one.
                 Destroy(rewardCards[i].transform.GetChild(0).gameObject);
             }
-            GameObject ss = Instantiate(Rewards[i], rewardCards[i].transform.position, Quaternion.identity) as GameObject;
-            ss.transform.parent = rewardCards[i].transform;
-            ss.transform.localScale = Vector3.one;
-            ss.transform.localPosition = Vector3.zero;
+            GameObject cardContent = Instantiate(Rewards[i], rewardCards[i].transform.position, Quaternion.identity);
+            cardContent.transform.parent = rewardCards[i].transform;
+            cardContent.transform.localScale = Vector3.one;
+            cardContent.transform.localPosition = Vector3.zero;
             rewardCards[i].GetComponent<Button>().enabled = false;
         }
 
@@ -78,10 +78,10 @@ public class WatchAdsLuckDraw : MonoBehaviour
             {
                 Destroy(rewardCards[i].transform.GetChild(0).gameObject);
             }
-            GameObject ss = Instantiate(cardBack, rewardCards[i].transform.position, Quaternion.identity) as GameObject;
-            ss.transform.parent = rewardCards[i].transform;
-            ss.transform.localScale = Vector3.one;
-            ss.transform.localPosition = Vector3.zero;
+            GameObject cardContent = Instantiate(cardBack, rewardCards[i].transform.position, Quaternion.identity);
+            cardContent.transform.parent = rewardCards[i].transform;
+            cardContent.transform.localScale = Vector3.one;
+            cardContent.transform.localPosition = Vector3.zero;
         }
 
         WatchAdsBtn.SetActive(false);
@@ -114,10 +114,10 @@ public class WatchAdsLuckDraw : MonoBehaviour
                 {
                     Destroy(rewardCards[i].transform.GetChild(0).gameObject);
                 }
-                GameObject ss = Instantiate(cardBack, rewardCards[i].transform.position, Quaternion.identity) as GameObject;
-                ss.transform.parent = rewardCards[i].transform;
-                ss.transform.localScale = Vector3.one;
-                ss.transform.localPosition = Vector3.zero;
+                GameObject cardContent = Instantiate(cardBack, rewardCards[i].transform.position, Quaternion.identity);
+                cardContent.transform.parent = rewardCards[i].transform;
+                cardContent.transform.localScale = Vector3.one;
+                cardContent.transform.localPosition = Vector3.zero;
             }
 
             WatchAdsBtn.SetActive(false);
@@ -140,10 +140,10 @@ public class WatchAdsLuckDraw : MonoBehaviour
             {
                 Destroy(obj.transform.GetChild(0).gameObject);
             }
-            GameObject ss = Instantiate(bullet, obj.transform.position, Quaternion.identity) as GameObject;
-            ss.transform.parent = obj.transform;
-            ss.transform.localScale = Vector3.one;
-            ss.transform.localPosition = Vector3.zero;
+            GameObject cardContent = Instantiate(bullet, obj.transform.position, Quaternion.identity);
+            cardContent.transform.parent = obj.transform;
+            cardContent.transform.localScale = Vector3.one;
+            cardContent.transform.localPosition = Vector3.zero;
 
             // Both the bullet and egg rewards switch the player to the big form by tag. Children
             // with other tags are left as they are.
@@ -168,10 +168,10 @@ public class WatchAdsLuckDraw : MonoBehaviour
             {
                 Destroy(obj.transform.GetChild(0).gameObject);
             }
-            GameObject ss = Instantiate(coins_Double, obj.transform.position, Quaternion.identity) as GameObject;
-            ss.transform.parent = obj.transform;
-            ss.transform.localScale = Vector3.one;
-            ss.transform.localPosition = Vector3.zero;
+            GameObject cardContent = Instantiate(coins_Double, obj.transform.position, Quaternion.identity);
+            cardContent.transform.parent = obj.transform;
+            cardContent.transform.localScale = Vector3.one;
+            cardContent.transform.localPosition = Vector3.zero;
 
             // This sets the multiplier to 2; it does not add to it, so drawing it twice still
             // gives 2.
@@ -183,10 +183,10 @@ public class WatchAdsLuckDraw : MonoBehaviour
             {
                 Destroy(obj.transform.GetChild(0).gameObject);
             }
-            GameObject ss = Instantiate(coins_Mutiple50, obj.transform.position, Quaternion.identity) as GameObject;
-            ss.transform.parent = obj.transform;
-            ss.transform.localScale = Vector3.one;
-            ss.transform.localPosition = Vector3.zero;
+            GameObject cardContent = Instantiate(coins_Mutiple50, obj.transform.position, Quaternion.identity);
+            cardContent.transform.parent = obj.transform;
+            cardContent.transform.localScale = Vector3.one;
+            cardContent.transform.localPosition = Vector3.zero;
 
             int coinsNum = PlayerPrefs.GetInt("Coins", 0);
             PlayerPrefs.SetInt("Coins", coinsNum + 50);
@@ -201,10 +201,10 @@ public class WatchAdsLuckDraw : MonoBehaviour
             {
                 Destroy(obj.transform.GetChild(0).gameObject);
             }
-            GameObject ss = Instantiate(oneLife, obj.transform.position, Quaternion.identity) as GameObject;
-            ss.transform.parent = obj.transform;
-            ss.transform.localScale = Vector3.one;
-            ss.transform.localPosition = Vector3.zero;
+            GameObject cardContent = Instantiate(oneLife, obj.transform.position, Quaternion.identity);
+            cardContent.transform.parent = obj.transform;
+            cardContent.transform.localScale = Vector3.one;
+            cardContent.transform.localPosition = Vector3.zero;
 
             ReviveMushroomManager.instance.AddReviveMushroom();
         }
@@ -216,10 +216,10 @@ public class WatchAdsLuckDraw : MonoBehaviour
             {
                 Destroy(obj.transform.GetChild(0).gameObject);
             }
-            GameObject ss = Instantiate(egg, obj.transform.position, Quaternion.identity) as GameObject;
-            ss.transform.parent = obj.transform;
-            ss.transform.localScale = Vector3.one;
-            ss.transform.localPosition = Vector3.zero;
+            GameObject cardContent = Instantiate(egg, obj.transform.position, Quaternion.identity);
+            cardContent.transform.parent = obj.transform;
+            cardContent.transform.localScale = Vector3.one;
+            cardContent.transform.localPosition = Vector3.zero;
 
             foreach (Transform child in player.transform)  //切换大小人
             {
