@@ -74,7 +74,7 @@ public class Box : MonoBehaviour {
     /// </summary>
     private void OneCoinsBoxEvent()
     {
-        // isReward is false while the box shakes. Shark clears it when the tween starts and sets
+        // isReward is false while the box shakes. Shake clears it when the tween starts and sets
         // it again when the tween completes. This stops the per-frame Stay callback from paying
         // out every frame.
         if (boxType == BoxType.OneCoinBox && rewardNum > 0 && isReward)
@@ -82,7 +82,7 @@ public class Box : MonoBehaviour {
             GameObject objReward = Instantiate(coin, new Vector3(transform.position.x, transform.position.y + GetComponent<SpriteRenderer>().sprite.bounds.size.y / 1.2f, transform.position.z), Quaternion.identity);
             CoinsManager.instance.AddOneCoins();
             MoveUp(objReward);
-            Shark(gameObject);
+            Shake(gameObject);
 
             rewardNum--;
             // The coin is destroyed after 0.4 s, the same time MoveUp takes to raise it.
@@ -122,7 +122,7 @@ public class Box : MonoBehaviour {
                     }
                 }
             }
-            Shark(gameObject);
+            Shake(gameObject);
 
             rewardNum--;
             if (rewardNum == 0)
@@ -140,7 +140,7 @@ public class Box : MonoBehaviour {
         if (boxType == BoxType.InvincibleBox && rewardNum > 0 && isReward)
         {
             Instantiate(invincibleStar, transform.position, Quaternion.identity);
-            Shark(gameObject);
+            Shake(gameObject);
 
             rewardNum--;
             if (rewardNum == 0)
@@ -166,7 +166,7 @@ public class Box : MonoBehaviour {
                 GameObject obj = Instantiate(coin, new Vector3(transform.position.x, transform.position.y + GetComponent<SpriteRenderer>().size.y / 2 + coin.GetComponent<SpriteRenderer>().size.y / 2.5f, transform.position.z), Quaternion.identity);
                 obj.GetComponent<Coins>().coinsType = CoinsType.UseRigidbody;
             }
-            Shark(gameObject);
+            Shake(gameObject);
 
             rewardNum--;
             if (rewardNum == 0)
@@ -188,7 +188,7 @@ public class Box : MonoBehaviour {
         if (boxType == BoxType.ReviveBox && rewardNum > 0 && isReward)
         {
             Instantiate(reviveMushroom, transform.position, Quaternion.identity);
-            Shark(gameObject);
+            Shake(gameObject);
             rewardNum--;
             if (rewardNum == 0)
             {
@@ -225,7 +225,7 @@ public class Box : MonoBehaviour {
     /// <summary>
     /// 抖动
     /// </summary>
-    void Shark(GameObject obj)
+    void Shake(GameObject obj)
     {
         // The position is captured before any tween starts. The box moves up 0.2 over 0.1 s, then
         // after a 0.1 s delay returns to this exact spot.

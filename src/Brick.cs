@@ -61,7 +61,7 @@ public class Brick : MonoBehaviour
                     }
                     else
                     {
-                        Shark(gameObject);
+                        Shake(gameObject);
                     }
                 }
             }
@@ -81,7 +81,7 @@ public class Brick : MonoBehaviour
             //金币跳动
             MoveUp(obj);
             //有奖励的砖块敲打时晃动
-            Shark(gameObject);
+            Shake(gameObject);
             //拥有的奖励数量减少
             rewardNum -= 1;
             
@@ -115,7 +115,7 @@ public class Brick : MonoBehaviour
         table.Add("easetype", iTween.EaseType.linear);
         iTween.MoveAdd(obj, table);
     }
-    private void Shark(GameObject obj)
+    private void Shake(GameObject obj)
     {
         // A contact that lasts several frames shakes the brick once: a later call would take a
         // raised position for its start.

@@ -72,7 +72,7 @@ public class Flower : MonoBehaviour
         table.Add("time", 2f);
         iTween.MoveAdd(obj, table);
     }
-    private void Shark()
+    private void Shake()
     {
     }
 }
