@@ -39,8 +39,8 @@ public class DeliveryNextPos : MonoBehaviour
         // The shoot button is found by its object name "Shoot". If none exists, ShootBtn stays
         // null and the button swaps are skipped, but the gate still works from the F key or the
         // "NewShoot" input.
-        ETCButton[] m_ETCButtons1 = FindObjectsOfType<ETCButton>();
-        foreach (ETCButton m_ETCButton in m_ETCButtons1)
+        ETCButton[] m_ETCButtons = FindObjectsOfType<ETCButton>();
+        foreach (ETCButton m_ETCButton in m_ETCButtons)
         {
             if (m_ETCButton.gameObject.name == "Shoot")
             {
@@ -95,7 +95,7 @@ public class DeliveryNextPos : MonoBehaviour
                 ShootBtn.GetComponent<ETCButton>().ApllyState();
             }
 
-            // Collision and physics are off until ResetSth runs, so the player cannot be hit or
+            // Collision and physics are off until ResetPlayer runs, so the player cannot be hit or
             // fall during the curtain. Pressing again before SetPos runs adds another
             // CurtainManager and queues another teleport.
             if (isGateBtnDown)
@@ -143,11 +143,11 @@ public class DeliveryNextPos : MonoBehaviour
         SetProCamera2dParallaxRootPosition();
 
         // Here the restore delay is fixed at one second, and waitTime is not used.
-        Invoke("ResetSth", 1f);
+        Invoke("ResetPlayer", 1f);
     }
 
 
-    private void ResetSth()
+    private void ResetPlayer()
     {
         m_Player.GetComponent<SmartPlatformCollider>().EnableCollision2D = true;
         m_Player.GetComponent<Rigidbody2D>().simulated = true;

@@ -74,11 +74,11 @@ public class InvincibleStar : MonoBehaviour
         //当特效离开盒子时，让特效受重力影响掉落到地上
         if (coll.gameObject.tag == "InvincibleBox")
         {
-            StartCoroutine(setSth());
+            StartCoroutine(restorePhysics());
            
         }
     }
-    IEnumerator setSth()
+    IEnumerator restorePhysics()
     {
         // Physics is enabled one frame later, at end of frame, rather than inside the trigger
         // callback itself.

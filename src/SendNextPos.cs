@@ -37,7 +37,7 @@ public class SendNextPos : MonoBehaviour
     public LayerMask BackGround_3Layer;
     public LayerMask BackGround_4Layer;
 
-    private Vector3 vOne = new Vector3(0.5f, 0.5f, 1f);
+    private Vector3 halfScale = new Vector3(0.5f, 0.5f, 1f);
     private Vector3 targetScale = new Vector3(1f, 1f, 1f);
 
     void Start()
@@ -109,11 +109,11 @@ public class SendNextPos : MonoBehaviour
         StartCoroutine(SetSmartCollider());
 
         SetProCamera2dParallaxRootPosition();
-        Invoke("ResetSth", waitTime);
+        Invoke("ResetPlayer", waitTime);
     }
 
 
-    private void ResetSth()
+    private void ResetPlayer()
     {
         player.GetComponent<SmartPlatformCollider>().EnableCollision2D = true;
         player.GetComponent<Rigidbody2D>().simulated = true;
@@ -147,8 +147,8 @@ public class SendNextPos : MonoBehaviour
                     Hashtable mHashtable1 = new Hashtable();
                     // Only an active "Player_Big" child triggers the shrink to half size. The x
                     // sign keeps the current facing.
-                    mHashtable1.Add("x", vOne.x * Mathf.Sign(obj.transform.localScale.x));
-                    mHashtable1.Add("y", vOne.x);
+                    mHashtable1.Add("x", halfScale.x * Mathf.Sign(obj.transform.localScale.x));
+                    mHashtable1.Add("y", halfScale.x);
                     mHashtable1.Add("time", 1f);
                     iTween.ScaleTo(obj, mHashtable1);
                 }

@@ -48,7 +48,7 @@ public class TransferNextPos : MonoBehaviour
         if (coll.gameObject.tag == "Player")
         {
             m_Player = coll.gameObject;
-            // Each enter restarts the sequence. A second trigger before ResetSth adds another
+            // Each enter restarts the sequence. A second trigger before ResetPlayer adds another
             // curtain and teleport.
             m_Player.GetComponent<SmartPlatformCollider>().EnableCollision2D = false;
             m_Player.GetComponent<Rigidbody2D>().simulated = false;
@@ -70,11 +70,11 @@ public class TransferNextPos : MonoBehaviour
 
         // Controls come back waitTime seconds after the teleport, 1 + waitTime seconds after
         // entering.
-        Invoke("ResetSth", waitTime);
+        Invoke("ResetPlayer", waitTime);
     }
 
 
-    private void ResetSth()
+    private void ResetPlayer()
     {
         m_Player.GetComponent<SmartPlatformCollider>().EnableCollision2D = true;
         m_Player.GetComponent<Rigidbody2D>().simulated = true;
