@@ -86,9 +86,9 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public void CostMoneyBuyCoinsSuccess()
 	{
-		int needCoinsNum = PlayerPrefs.GetInt("Coins", 0);
+		int coinsNum = PlayerPrefs.GetInt("Coins", 0);
 
-		PlayerPrefs.SetInt("Coins", needCoinsNum + 5000);
+		PlayerPrefs.SetInt("Coins", coinsNum + 5000);
 		Debug.Log(">>>>>>>>>>>>>>>>>CostMoneyBuyCoinsSuccess!!!");
 		DataShow.instance.showData();
 	}

@@ -45,7 +45,7 @@ public class LiftPlateManager : MonoBehaviour
         if (coll.gameObject.tag == "LiftBoard")
         {
             coll.gameObject.layer = 0;
-            StartCoroutine(setActiveTrue(coll.gameObject));
+            StartCoroutine(resetBoard(coll.gameObject));
         }
     }
 
@@ -53,7 +53,7 @@ public class LiftPlateManager : MonoBehaviour
     /// This waits until the end of the frame, then snaps the board back to startTransform and
     /// restores layer 15.
     /// </summary>
-    private IEnumerator setActiveTrue(GameObject obj)
+    private IEnumerator resetBoard(GameObject obj)
     {
         yield return new WaitForEndOfFrame();
         obj.gameObject.transform.position = startTransform.position;
