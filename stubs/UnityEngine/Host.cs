@@ -28,8 +28,8 @@ namespace UnityEngine
             Debug.messages.Clear();
             AndroidJavaObject.calls.Clear();
             Random.InitState(0);
-            Application.dataPath = persistentDataPath ?? Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Application.dataPath);
+            Application.persistentPath = persistentDataPath ?? Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Application.persistentPath);
             PlayerPrefs.Forget();
         }
 

@@ -349,13 +349,13 @@ namespace UnityEngine
             float xf = x - (float)Math.Floor(x), yf = y - (float)Math.Floor(y);
             float u = Fade(xf), v = Fade(yf);
             int aa = perm[perm[xi] + yi], ab = perm[perm[xi] + yi + 1], ba = perm[perm[xi + 1] + yi], bb = perm[perm[xi + 1] + yi + 1];
-            float x1 = Lerp0(Grad(aa, xf, yf), Grad(ba, xf - 1, yf), u);
-            float x2 = Lerp0(Grad(ab, xf, yf - 1), Grad(bb, xf - 1, yf - 1), u);
-            return Clamp01((Lerp0(x1, x2, v) + 1f) / 2f);
+            float x1 = LerpUnclamped(Grad(aa, xf, yf), Grad(ba, xf - 1, yf), u);
+            float x2 = LerpUnclamped(Grad(ab, xf, yf - 1), Grad(bb, xf - 1, yf - 1), u);
+            return Clamp01((LerpUnclamped(x1, x2, v) + 1f) / 2f);
         }
 
         private static float Fade(float t) { return t * t * t * (t * (t * 6 - 15) + 10); }
-        private static float Lerp0(float a, float b, float t) { return a + (b - a) * t; }
+        private static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
 
         private static float Grad(int hash, float x, float y)
         {

@@ -149,8 +149,7 @@ namespace UnityEngine
             }
             else
             {
-                bool wasActive = activeInHierarchy;
-                if (wasActive) Engine.Deactivate(this);
+                if (activeInHierarchy) Engine.Deactivate(this);
                 selfActive = false;
             }
         }

@@ -18,7 +18,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        internal static string dataPath;
+        internal static string persistentPath;
 
         /// <summary>The game's target: the first-run level data copy runs through it.</summary>
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
@@ -28,13 +28,13 @@ namespace UnityEngine
         {
             get
             {
-                if (dataPath == null)
+                if (persistentPath == null)
                 {
-                    dataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")
+                    persistentPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")
                         ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GamesGraphicsMedia", "Platformer");
-                    Directory.CreateDirectory(dataPath);
+                    Directory.CreateDirectory(persistentPath);
                 }
-                return dataPath;
+                return persistentPath;
             }
         }
 
