@@ -25,8 +25,7 @@ public abstract class GameTest : IDisposable
     protected static GameObject Level(Action content = null, string scene = "World1-1", Vector3 start = default(Vector3))
     {
         Boot();
-        GameObject player = null;
-        Host.Scene(scene, () => player = Scenes.BuildLevel(start, content));
+        Host.Scene(scene, () => Scenes.BuildLevel(start, content));
         UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
         Host.Frames(2);
         return GameObject.FindGameObjectWithTag(Tags.player);

@@ -22,7 +22,7 @@ public class LevelEndTests : PlayerTest
         AdSdkManager.Instance.GetComponent<GLinkSDK>().OnVideoReward("");
     }
 
-    // ---- 30 PassLevelTrigger ----
+    // ---- PassLevelTrigger ----
 
     [Theory]
     [InlineData(1, 0, 0, 1)]
@@ -69,7 +69,7 @@ public class LevelEndTests : PlayerTest
         Assert.False(GameUImanager.instance.BossLevelVectoryPanel.activeSelf);
     }
 
-    // ---- 31 VectoryManager ----
+    // ---- VectoryManager ----
 
     [Theory]
     [InlineData(false)]
@@ -120,7 +120,7 @@ public class LevelEndTests : PlayerTest
         Assert.Equal(expected, Coins);
     }
 
-    // ---- 32 BossLevelPassTrigger ----
+    // ---- BossLevelPassTrigger ----
 
     [Fact]
     public void PassingTheFirstBossOpensWorld2WhichTheMapThenShowsAndItsPanelPaysAllSecondsOnLeaving()
@@ -145,7 +145,7 @@ public class LevelEndTests : PlayerTest
         Assert.Equal(new[] { false, true, false, false, false }, maps.Select(m => m.activeSelf));
     }
 
-    // ---- 33 GameUImanager, LifeTips ----
+    // ---- GameUImanager, LifeTips ----
 
     [Fact]
     public void PauseStopsTimeUntilClose()
@@ -248,7 +248,7 @@ public class LevelEndTests : PlayerTest
         Assert.Equal("=2", tips.lifeText.text);
     }
 
-    // ---- 34 WatchAdsLuckDraw ----
+    // ---- WatchAdsLuckDraw ----
 
     private static string Face(GameObject card)
     {

@@ -41,7 +41,7 @@ public class MenuTests : GameTest
         return One<ShopManager>();
     }
 
-    // ---- 5 Player (title) ----
+    // ---- Player (title) ----
 
     [Fact]
     public void TopToStartStopsTheTitleReportsTheFirstOpenLevelAndLoadsTheMap()
@@ -69,15 +69,15 @@ public class MenuTests : GameTest
         SceneManager.LoadScene(Scenes.Title);
         Host.Frame();
         Player title = One<Player>();
-        Vector3 player = title.player.transform.position;
-        Vector3 camera = title.m_camera.transform.position;
+        Vector3 playerStart = title.player.transform.position;
+        Vector3 cameraStart = title.m_camera.transform.position;
         Host.Run(1f);
-        Assert.NotEqual(player, title.player.transform.position);
-        Assert.NotEqual(camera, title.m_camera.transform.position);
+        Assert.NotEqual(playerStart, title.player.transform.position);
+        Assert.NotEqual(cameraStart, title.m_camera.transform.position);
 
         Host.TriggerEnter(title.gameObject, GameObject.Find("Line"));
-        Assert.Equal(player, title.player.transform.position);
-        Assert.Equal(camera, title.m_camera.transform.position);
+        Assert.Equal(playerStart, title.player.transform.position);
+        Assert.Equal(cameraStart, title.m_camera.transform.position);
 
         title.MoreGames();
         title.Comment();
@@ -90,7 +90,7 @@ public class MenuTests : GameTest
         Assert.Equal(Scenes.Map, Scene());
     }
 
-    // ---- 6 MenuManager ----
+    // ---- MenuManager ----
 
     [Fact]
     public void EachPassedBossLevelOpensOneMoreWorldAndOnlyOpenWorldsSwitch()
@@ -128,7 +128,7 @@ public class MenuTests : GameTest
         Assert.Equal(shown, Array.FindIndex(One<MenuManager>().levelMaps, m => m.activeSelf));
     }
 
-    // ---- 7 ChooseLevelBtn ----
+    // ---- ChooseLevelBtn ----
 
     [Theory]
     [InlineData(0, 0, "LevelLocked", false, null)]
@@ -202,7 +202,7 @@ public class MenuTests : GameTest
         Assert.Equal(2, State("World1-3A"));
     }
 
-    // ---- 8 PanelSwitch ----
+    // ---- PanelSwitch ----
 
     [Fact]
     public void CostStarSpendsTheStarsOpensTheLevelAndLoadsIt()
@@ -281,7 +281,7 @@ public class MenuTests : GameTest
         Assert.Equal(0, KeysManager.instance.keyNum);
     }
 
-    // ---- 9 Settings ----
+    // ---- Settings ----
 
     [Fact]
     public void SettingsToggleAndSaveMusicAndSound()
@@ -309,7 +309,7 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { false, true }, Active(settings.soundON, settings.soundOFF));
     }
 
-    // ---- 10 LanguageController, LanguageTransform, LanguageSpriteTransform ----
+    // ---- LanguageController, LanguageTransform, LanguageSpriteTransform ----
 
     [Fact]
     public void TheStoredLanguageShowsOnEnableAndAButtonSwitchesItAtOnce()
@@ -331,7 +331,7 @@ public class MenuTests : GameTest
         Assert.Equal("LogoDifficultChinese", logo.sprite.name);
     }
 
-    // ---- 11 DataShow ----
+    // ---- DataShow ----
 
     [Fact]
     public void DataShowSeedsTheFirstRunOnlyAndShowsTheFourCounters()
@@ -348,7 +348,7 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { "4", "1", "70", "7" }, Counters(One<DataShow>()));
     }
 
-    // ---- 12 ShopManager ----
+    // ---- ShopManager ----
 
     [Fact]
     public void ShopPurchasesPayWithCoins()
@@ -407,7 +407,7 @@ public class MenuTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("ReviveMushroom"));
     }
 
-    // ---- 13 GameManager.CostMoneyBuyCoinsSuccess ----
+    // ---- GameManager.CostMoneyBuyCoinsSuccess ----
 
     [Fact]
     public void ThePurchaseCallbackAddsFiveThousandCoins()
